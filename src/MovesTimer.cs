@@ -1,0 +1,87 @@
+using System;
+using Prime31;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Persists across scenes and counts down to a free-moves award once moves run out.
+/// </summary>
+public class MovesTimer : MonoBehaviour
+{
+    DateTime startTime;
+    // Use this for initialization
+    public void Awake()
+    {
+
+        // Restores the countdown start after a restart. All six date keys are written together, so
+        // "CurrentHour" stands for the whole set.
+        if (PlayerPrefs.HasKey("CurrentHour"))
+        {
+            startTime = new DateTime(PlayerPrefs.GetInt("CurrentYear"), PlayerPrefs.GetInt("CurrentMonth"), PlayerPrefs.GetInt("CurrentDay"), PlayerPrefs.GetInt("CurrentHour"), PlayerPrefs.GetInt("CurrentMinute"), PlayerPrefs.GetInt("CurrentSeconds"));
+        }
+
+        // DontDestroyOnLoad keeps this handler subscribed when scenes change.
+        StoreConstants.OnMovesFinished += StartMovesTimer;
+        DontDestroyOnLoad(gameObject);
+    }
+	
+    private void StartMovesTimer()
+    {
+        // A second moves-finished event while the countdown runs neither restarts it nor schedules
+        // another notification.
+        if (!GameConstants.movesTimerStart)
+        {
+            GameConstants.movesTimerStart = true;
+            PlayerPrefs.SetInt("CurrentHour", DateTime.Now.Hour);
+            PlayerPrefs.SetInt("CurrentMinute", DateTime.Now.Minute);
+            PlayerPrefs.SetInt("CurrentSeconds", DateTime.Now.Second);
+            PlayerPrefs.SetInt("CurrentDay", DateTime.Now.Day);
+            PlayerPrefs.SetInt("CurrentMonth", DateTime.Now.Month);
+            PlayerPrefs.SetInt("CurrentYear", DateTime.Now.Year);
+            PlayerPrefs.Save();
+            // The delay is in seconds while freeMovesTime is in hours, e.g. 2 hours gives 7200.
+            EtceteraAndroid.scheduleNotification(DynamicConstants.freeMovesTime*3600,"Decisions",DynamicConstants.timerText,DynamicConstants.timerText,"No extra data",-1);
+            startTime = new DateTime(PlayerPrefs.GetInt("CurrentYear"), PlayerPrefs.GetInt("CurrentMonth"), PlayerPrefs.GetInt("CurrentDay"), PlayerPrefs.GetInt("CurrentHour"), PlayerPrefs.GetInt("CurrentMinute"), PlayerPrefs.GetInt("CurrentSeconds"));
+        }
+    }
+    /// <summary>
+    /// Returns the remaining time as text built from the parts of the elapsed time.
+    /// </summary>
+    public string TimerCountDown()
+    {
+        DateTime savedDate = new DateTime(PlayerPrefs.GetInt("CurrentYear"),PlayerPrefs.GetInt("CurrentMonth"),PlayerPrefs.GetInt("CurrentDay"),PlayerPrefs.GetInt("CurrentHour"),PlayerPrefs.GetInt("CurrentMinute"),PlayerPrefs.GetInt("CurrentSeconds"));
+        // Now is cut to whole seconds to match the saved start.
+        DateTime currentTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+        TimeSpan gettingDays = currentTime - savedDate;
+        string Hours;
+        string TotalMinutes;
+        string TotalSeconds;
+
+        // Counts down from freeMovesTime-1 hours and 59 minutes. E.g. freeMovesTime 3 and 1h 20m
+        // 5s elapsed gives "1: 39: 55".
+        Hours = string.Format("{0:00}", ((DynamicConstants.freeMovesTime -1) - gettingDays.Hours).ToString() + ": ");
+        TotalMinutes = string.Format("{0:00}", (59 - gettingDays.Minutes).ToString() + ": ");
+        TotalSeconds = string.Format("{0:00}", (60 - gettingDays.Seconds).ToString());
+        string TimerCalculation = string.Empty + Hours + string.Empty + TotalMinutes + string.Empty + TotalSeconds;
+        return TimerCalculation;
+    }
+    private void Update()
+    {
+        if (GameConstants.movesTimerStart)
+        {
+            DateTime currentTime;
+            currentTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            TimeSpan getDays = currentTime.Subtract(startTime);
+            int gettingDays = currentTime.Hour - startTime.Hour;
+
+            // The award is granted once elapsed time reaches freeMovesTime hours. Clearing the
+            // flag stops repeat awards and lets the next event start a new countdown.
+            if (getDays.TotalHours >= DynamicConstants.freeMovesTime)
+            {
+                GameConstants.movesTimerStart = false;
+
+                StoreConstants.totalMoves += DynamicConstants.timerMovesAward;
+            }
+        }
+    }
+}
