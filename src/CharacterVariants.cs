@@ -1,10 +1,5 @@
 using Prime31;
 using UnityEngine;
-[System.Serializable]
-public class CharacterVariationsList
-{
-    public Sprite[] expressions;
-}
 public class CharacterVariants : MonoBehaviour
 {
     [Tooltip("All Expression GameObject of the Character in order")]

@@ -1,0 +1,11 @@
+// Stand-in for Unity's KeyCode: the keys the game reads.
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None,
+        A,
+        F,
+        Escape
+    }
+}
