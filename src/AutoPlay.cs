@@ -23,7 +23,7 @@ public class AutoPlay : MonoBehaviour {
 			SayDialogEdit[] comps = fc.GetComponents<SayDialogEdit> ();
 			foreach (SayDialogEdit comp in comps) {
 				comp.waitForClick = true;
-				string remove = "{w}{w=0.5}";
+				string remove = " {w}{w=0.5}";
 				// Replace removes every occurrence, so repeated StartAutoPlay calls are fully
 				// undone by one stop.
 				comp.storyText = comp.storyText.Replace (remove, "");

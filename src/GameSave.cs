@@ -193,7 +193,7 @@ public class GameSave : MonoBehaviour
             if (type.IsArray) return IsAllowed(type.GetElementType());
             // Past this point only core library types are allowed, and delegate types never are.
             if (type.Assembly != typeof(object).Assembly || typeof(Delegate).IsAssignableFrom(type)) return false;
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(object)
                 || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid))
             {
                 return true;

@@ -177,8 +177,8 @@ public class MoreCharacters : MonoBehaviour {
 
     public void ChangeOtherCharacter(Character other)
     {
-        //If the second character has been set, this would now be in previousOtherCharacter
-        if (previousOtherCharacter != null)
+        //If the second character has been set, it now moves into previousOtherCharacter
+        if (otherCharacter != null)
         {
             previousOtherCharacter = otherCharacter;
         }

@@ -160,8 +160,7 @@ public class PromoImageHead : MonoBehaviour
 
                     Application.OpenURL(DynamicRALVENIXValues.clickURL2.ToString());
                     RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "image_url", DynamicRALVENIXValues.promoURL2.url);
-                    // All three slots report slot 1.
-                    RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "slot", 1);
+                    RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "slot", 2);
                     RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "days_since_install", GameConstants.daysSinceInstall);
                     RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "session", GameConstants.sessionCount);
                 }
@@ -171,7 +170,7 @@ public class PromoImageHead : MonoBehaviour
 
                     Application.OpenURL(DynamicRALVENIXValues.clickURL3.ToString());
                     RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "image_url", DynamicRALVENIXValues.promoURL3.url);
-                    RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "slot", 1);
+                    RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "slot", 3);
                     RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "days_since_install", GameConstants.daysSinceInstall);
                     RALVENIXFireBaseHelper.LogFireBaseEvent("promo_clicked", "session", GameConstants.sessionCount);
                 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +38,22 @@ public abstract class GameTest : IDisposable
     {
         Host.Reset();
         try { Directory.Delete(dataPath, true); } catch (IOException) { }
+    }
+
+    protected GameObject coinsTab, movesTab;
+
+    /// <summary>The Store scene's panel, built when the scene loads, as the scene file holds it.</summary>
+    protected void BuildStoreWhenLoaded()
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name != "Store") return;
+            GameObject panel = Make("StorePanel", null, false);
+            StoreUIScript store = panel.AddComponent<StoreUIScript>();
+            store.coinsTab = coinsTab = Make("CoinsTab", panel, false);
+            store.movesTab = movesTab = Make("MovesTab", panel, false);
+            panel.SetActive(true);
+        };
     }
 
     /// <summary>A new object under parent; an inactive one defers Awake until it is activated.</summary>

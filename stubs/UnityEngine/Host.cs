@@ -27,6 +27,8 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime = 0.1f)
         {
+            // What was destroyed between frames, while the host built a scene, is gone before this one.
+            DestroyPending();
             frameCount++;
             Time.Advance(deltaTime);
             foreach (MonoBehaviour mb in behaviours.ToArray())
@@ -73,6 +75,11 @@ namespace UnityEngine
             }
             Input.EndFrame();
             SceneManager.LoadPending();
+            DestroyPending();
+        }
+
+        static void DestroyPending()
+        {
             foreach (Object o in pendingDestroy.ToArray())
             {
                 DestroyNow(o);
@@ -112,6 +119,7 @@ namespace UnityEngine
             Screen.width = 1080;
             Screen.height = 1920;
             AudioListener.volume = 1f;
+            SystemInfo.deviceModel = "Headless host";
             EventSystems.EventSystem.current = null;
             Log.Clear();
             Errors.Clear();
