@@ -1,8 +1,7 @@
-// Stand-in for Unity's Coroutine: the handle StartCoroutine returns; yielding it waits for its end.
+// Stand-in for Unity's Coroutine: the handle StartCoroutine returns.
 namespace UnityEngine
 {
     public class Coroutine : YieldInstruction
     {
-        internal bool isDone;
     }
 }

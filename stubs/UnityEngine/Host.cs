@@ -313,18 +313,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Sends OnApplicationFocus to every active behaviour, as the device does.</summary>
-        public static void SendApplicationFocus(bool focus)
-        {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (Running(mb))
-                {
-                    Call(mb, "OnApplicationFocus", focus);
-                }
-            }
-        }
-
         internal static void Fail(Exception e)
         {
             Errors.Add(e);
@@ -333,12 +321,12 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Routine r = new Routine { owner = owner, enumerator = routine, handle = new Coroutine() };
+            Routine r = new Routine { owner = owner, enumerator = routine };
             if (r.Step(frameCount))
             {
                 routines.Add(r);
             }
-            return r.handle;
+            return new Coroutine();
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeatRate)
@@ -382,7 +370,6 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator enumerator;
-            public Coroutine handle;
             int frameYielded;
             float resumeAt;
 
@@ -393,14 +380,12 @@ namespace UnityEngine
                 {
                     if (!enumerator.MoveNext())
                     {
-                        handle.isDone = true;
                         return false;
                     }
                 }
                 catch (Exception e)
                 {
                     Fail(e);
-                    handle.isDone = true;
                     return false;
                 }
                 frameYielded = frame;
@@ -425,14 +410,6 @@ namespace UnityEngine
                 if (current is CustomYieldInstruction custom)
                 {
                     return !custom.keepWaiting;
-                }
-                if (current is Coroutine inner)
-                {
-                    return inner.isDone;
-                }
-                if (current is AsyncOperation operation)
-                {
-                    return operation.isDone;
                 }
                 return true;
             }
