@@ -46,6 +46,7 @@ public class PreloaderScript : MonoBehaviour
 
         GameConstants.newSessionForAd = true;
         GameConstants.newSession = true;
+        GameConstants.newSessionForUpdate = true;
         RALVENIXFireBaseHelper.LogFireBaseEvent("app_open");
         // Incremented before it is logged.
         GameConstants.sessionCount++;

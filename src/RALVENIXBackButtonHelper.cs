@@ -46,7 +46,8 @@ public class RALVENIXBackButtonHelper : MonoBehaviour
 
                    if(GameObject.Find("PlayPreviousStoryPopup").transform.GetChild(0).gameObject.activeInHierarchy)
                        GameObject.Find("PlayPreviousStoryPopup").transform.GetChild(0).gameObject.SetActive(false);
-                   else FindObjectOfType<RALVENIXPermissions>().Accept();
+                   else if(GameObject.Find("PermissionsPopup").transform.GetChild(0).gameObject.activeInHierarchy)
+                       FindObjectOfType<RALVENIXPermissions>().Accept();
                    return;
                }
                else if(SceneManager.GetActiveScene().name.Contains("Story") && Pause.isPaused)

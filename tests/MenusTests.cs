@@ -45,6 +45,13 @@ public class MenusTests : GameTest
 		Assert.Contains(Host.Log, line => line.Contains(text));
 	}
 
+	/// <summary>A new session, started as the game starts it; it ends on IntroScreen.</summary>
+	static void StartSession()
+	{
+		Make("Preloader").AddComponent<PreloaderScript>();
+		Host.Frame();
+	}
+
 	static StorySelectionUIScript StorySelection(params Sprite[] banners)
 	{
 		GameObject updatePopup = Make("UpdatePopup");
@@ -76,8 +83,8 @@ public class MenusTests : GameTest
 	[Fact]
 	public void StorySelectionShowsTheUpdateRotatesBannersAndOpensTheStore()
 	{
-		GameConstants.newSessionForUpdate = true;
 		DynamicConstants.UpdatedGameVersion = 101;
+		StartSession();
 		Load("_StoriesSelection");
 		Sprite[] banners = { new Sprite { name = "b0" }, new Sprite { name = "b1" }, new Sprite { name = "b2" } };
 		StorySelectionUIScript menu = StorySelection(banners);
@@ -114,7 +121,7 @@ public class MenusTests : GameTest
 		FlushAnalytics();
 		AssertLogged("Analytics: open_store_moves source=home_screen");
 		AssertLogged("Analytics: open_store_coins source=home_screen");
-		AssertLogged("Analytics: promo_clicked image_url=https://play.google.com/store/apps/details?id=com.ralnovan.friendsforeverindianstories, slot=2, days_since_install=0, session=0");
+		AssertLogged("Analytics: promo_clicked image_url=https://play.google.com/store/apps/details?id=com.ralnovan.friendsforeverindianstories, slot=2, days_since_install=0, session=1");
 	}
 
 	[Fact]
@@ -123,9 +130,15 @@ public class MenusTests : GameTest
 		DynamicConstants.UpdatedGameVersion = 101;
 		Sprite banner = new Sprite { name = "b0" };
 
-		// Not a new session: no popup.
-		GameConstants.newSessionForUpdate = false;
+		// Shown on the session's first visit only.
+		StartSession();
 		StorySelectionUIScript menu = StorySelection(banner);
+		Host.Frame();
+		Assert.True(UpdatePopup().activeSelf);
+		Object.Destroy(GameObject.Find("UpdatePopup"));
+		Object.Destroy(menu.gameObject);
+		Host.Frame();
+		menu = StorySelection(banner);
 		Host.Frame();
 		Assert.False(UpdatePopup().activeSelf);
 
@@ -134,7 +147,7 @@ public class MenusTests : GameTest
 		Object.Destroy(menu.gameObject);
 		Host.Frame();
 		PlayerPrefs.SetInt("UpdateCounter100", 2);
-		GameConstants.newSessionForUpdate = true;
+		StartSession();
 		menu = StorySelection(banner);
 		Host.Frame();
 		Assert.True(UpdatePopup().activeSelf);
@@ -153,7 +166,7 @@ public class MenusTests : GameTest
 		Object.Destroy(GameObject.Find("UpdatePopup"));
 		Object.Destroy(menu.gameObject);
 		Host.Frame();
-		GameConstants.newSessionForUpdate = true;
+		StartSession();
 		StorySelection(banner);
 		Host.Frame();
 		Assert.False(UpdatePopup().activeSelf);
@@ -254,6 +267,10 @@ public class MenusTests : GameTest
 		Assert.Equal("_StoriesSelection", SceneManager.GetActiveScene().name);
 		Escape();
 		Assert.Equal("IntroScreen", SceneManager.GetActiveScene().name);
+		// Going back to the intro accepts nothing of its own.
+		FlushAnalytics();
+		Assert.Contains("Analytics: gdpr_popup accept=tap", Host.Log);
+		Assert.Single(Host.Log, line => line == "IronSource: consent True");
 
 		// In a story the pause menu opens, then closes and unpauses.
 		Load("Story1");
