@@ -412,6 +412,7 @@ public class CharacterManagement : MonoBehaviour {
                     {
                         if(previousTalkingCharacter == talkingCharacter)
                         {
+                            otherCharacter.gameObject.SetActive(true);
                             if(previousTalkingPosition == "left")
                             {
                                 if (talkingPosition == "left")

@@ -325,6 +325,7 @@ public class MoreCharacters : MonoBehaviour {
                     {
                         if (previousTalkingCharacter == talkingCharacter)
                         {
+                            otherCharacter.gameObject.SetActive(true);
                             if (previousTalkingPosition == "left")
                             {
                                 if (talkingPosition == "left")

@@ -134,6 +134,17 @@ public class StagingTests : GameTest
         Assert.False(c[2].gameObject.activeSelf);
         AssertNear(new Vector3(5.6f, 0, 0), c[2].transform.position);
         AssertNear(new Vector3(0.2f, 0.2f, 0.2f), c[2].transform.localScale);
+
+        // A listener joins the one who goes on speaking, on either side, and is shown.
+        Line(stage, 1, null, c[1], "left");
+        Line(stage, 2, c[0], c[1], "left");
+        Host.Frames(3);
+        AssertAt(c[0], 3f, 0.3f, 0.3f);
+        stage.NoCharacter();
+        Line(stage, 1, null, c[0], "right");
+        Line(stage, 2, c[1], c[0], "right");
+        Host.Frames(3);
+        AssertAt(c[1], 1f, 0.3f, -0.3f);
         Assert.Empty(Host.Errors);
     }
 
@@ -203,5 +214,17 @@ public class StagingTests : GameTest
         Host.Frames(3);
         AssertAt(c[3], 2.7f, -0.9f, 0.4f);
         AssertAt(c[2], 1f, 0.3f, 0.3f);
+
+        // A listener joins the one who goes on speaking, on either side, and is shown.
+        stage.NoCharacter();
+        Line(stage, 1, null, c[0], "left");
+        Line(stage, 2, c[1], c[0], "left");
+        Host.Frames(3);
+        AssertAt(c[1], 3f, 0.3f, 0.3f);
+        stage.NoCharacter();
+        Line(stage, 1, null, c[1], "right");
+        Line(stage, 2, c[0], c[1], "right");
+        Host.Frames(3);
+        AssertAt(c[0], 1f, 0.3f, 0.3f);
     }
 }
