@@ -192,13 +192,11 @@ public class CharacterClothes : MonoBehaviour {
                     }
                 }
 
-                // Cheap and expensive picks are always saved under the plain chapter key, even in
-                // a branch, while WearPurchasedDress reads the branch key there, so the branch's
-                // earlier pick is what gets re-worn.
-                P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen", dressName + "cheap");
-                // Marks the dress as bought under its full sprite name, which includes the branch
-                // suffix.
-                P31Prefs.setInt(dressName + "boughtcheap", 1);
+                // Saved under the key WearPurchasedDress reads: the branch key in a branch.
+                P31Prefs.setString(dressName + "lastchosen", dressName + "cheap");
+                // Marks the dress as bought for the chapter being played, the key
+                // DressSelectionIngame reads.
+                P31Prefs.setInt(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "boughtcheap", 1);
 
                 break;
             case 3:
@@ -208,8 +206,8 @@ public class CharacterClothes : MonoBehaviour {
                     }
                 }
 
-                P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen", dressName + "expensive");
-                P31Prefs.setInt(dressName + "boughtexpensive", 1);
+                P31Prefs.setString(dressName + "lastchosen", dressName + "expensive");
+                P31Prefs.setInt(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "boughtexpensive", 1);
 
                 break; 
 

@@ -131,6 +131,21 @@ public class DressSelectionTests : GameTest
         Assert.False(coinPanel.activeSelf);
         selection.Choose();
         Assert.Equal(75, StoreConstants.totalCoins);
+
+        // So is one bought in a branch chapter: chapter 4, taken as branch 1 of chapter 2.
+        GameConstants.currentChapterNumber = 4;
+        Prime31.P31Prefs.setInt("S1C4parallelof", 2);
+        Prime31.P31Prefs.setInt("S1C2parallel", 1);
+        panel.SetActive(true);
+        selection.Decrement();
+        Assert.True(coinPanel.activeSelf);
+        selection.Choose();
+        Assert.Equal(50, StoreConstants.totalCoins);
+        panel.SetActive(true);
+        selection.Decrement();
+        Assert.False(coinPanel.activeSelf);
+        selection.Choose();
+        Assert.Equal(50, StoreConstants.totalCoins);
         Assert.Empty(Host.Errors);
     }
 

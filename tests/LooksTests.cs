@@ -90,11 +90,14 @@ public class LooksTests : GameTest
         Assert.Equal("AnnaS1C3_2default", dress.sprite.name);
         Assert.Equal("AnnaS1C3_2default", P31Prefs.getString("AnnaS1C3_2lastchosen"));
 
-        // An expensive pick is saved under the plain chapter key, so the branch's earlier pick is re-worn.
+        // An expensive pick is saved under the branch key and stays worn; bought in the chapter played.
         clothes.PurchaseDress(3);
-        Assert.Equal(1, P31Prefs.getInt("AnnaS1C3_2boughtexpensive"));
-        Assert.Equal("AnnaS1C3_2expensive", P31Prefs.getString("AnnaS1C6lastchosen"));
-        Assert.Equal("AnnaS1C3_2default", dress.sprite.name);
+        Assert.Equal("AnnaS1C3_2expensive", dress.sprite.name);
+        Assert.Equal("AnnaS1C3_2expensive", P31Prefs.getString("AnnaS1C3_2lastchosen"));
+        Assert.Equal(1, P31Prefs.getInt("AnnaS1C6boughtexpensive"));
+        clothes.ChangeDress("red");
+        clothes.WearPurchasedDress();
+        Assert.Equal("AnnaS1C3_2expensive", dress.sprite.name);
     }
 
     [Fact]
