@@ -45,7 +45,7 @@ public class MenusTests : GameTest
 		Assert.Contains(Host.Log, line => line.Contains(text));
 	}
 
-	/// <summary>A new session, started as the game starts it; it ends on IntroScreen.</summary>
+	/// <summary>A new session, started as the game starts it; loading IntroScreen clears the scene.</summary>
 	static void StartSession()
 	{
 		Make("Preloader").AddComponent<PreloaderScript>();
@@ -143,9 +143,6 @@ public class MenusTests : GameTest
 		Assert.False(UpdatePopup().activeSelf);
 
 		// Counted twice already: shown once more, and the new version is taken as current.
-		Object.Destroy(GameObject.Find("UpdatePopup"));
-		Object.Destroy(menu.gameObject);
-		Host.Frame();
 		PlayerPrefs.SetInt("UpdateCounter100", 2);
 		StartSession();
 		menu = StorySelection(banner);
@@ -163,9 +160,6 @@ public class MenusTests : GameTest
 		Assert.Contains("https://play.google.com/store/apps/details?id=com.ralnovan.decisions&referrer=utm_source%3Dingame_update", Application.openedURLs);
 
 		// Same version now: a new session shows nothing.
-		Object.Destroy(GameObject.Find("UpdatePopup"));
-		Object.Destroy(menu.gameObject);
-		Host.Frame();
 		StartSession();
 		StorySelection(banner);
 		Host.Frame();
