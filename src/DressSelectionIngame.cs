@@ -133,8 +133,6 @@ public class DressSelectionIngame : MonoBehaviour
 					switch (variant)
 					{
 						case 1:
-							// The free variant dress is keyed by the parallel chapter, while the
-							// cheap and expensive variants below are keyed by the current chapter.
 							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1default";
 							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
 							{
@@ -196,7 +194,7 @@ public class DressSelectionIngame : MonoBehaviour
 					switch (variant)
 					{
 						case 1:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "_1cheap";
+							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1cheap";
 							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
 							{
 								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
@@ -210,7 +208,7 @@ public class DressSelectionIngame : MonoBehaviour
 							}
 							break;
 						case 2:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "_2cheap";
+							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2cheap";
 							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
 							{
 								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
@@ -253,7 +251,7 @@ public class DressSelectionIngame : MonoBehaviour
 					switch (variant)
 					{
 						case 1:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "_1expensive";
+							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1expensive";
 							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
 							{
 								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
@@ -265,7 +263,7 @@ public class DressSelectionIngame : MonoBehaviour
 							}
 							break;
 						case 2:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "_2expensive";
+							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2expensive";
 							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
 							{
 								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);

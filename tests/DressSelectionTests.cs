@@ -44,7 +44,7 @@ public class DressSelectionTests : GameTest
         clothes.dressObject = Make("Dress", annaObject);
         dress = clothes.dressObject.AddComponent<SpriteRenderer>();
         clothes.defaultDresses = new[] { new Sprite { name = "AnnaS1dress" } };
-        clothes.otherDresses = new[] { new Sprite { name = "AnnaS1C3cheap" }, new Sprite { name = "AnnaS1C3expensive" } };
+        clothes.otherDresses = new[] { new Sprite { name = "AnnaS1C3cheap" }, new Sprite { name = "AnnaS1C3expensive" }, new Sprite { name = "AnnaS1C2_1cheap" } };
         GameObject face = Make("Face", annaObject);
         ExpressionChange expression = face.AddComponent<ExpressionChange>();
         expression.mood = Make("Mood", face);
@@ -132,15 +132,19 @@ public class DressSelectionTests : GameTest
         selection.Choose();
         Assert.Equal(75, StoreConstants.totalCoins);
 
-        // So is one bought in a branch chapter: chapter 4, taken as branch 1 of chapter 2.
+        // So is one bought in a branch chapter: chapter 4, taken as branch 1 of chapter 2, where
+        // the branch outfit shown is the one worn.
         GameConstants.currentChapterNumber = 4;
         Prime31.P31Prefs.setInt("S1C4parallelof", 2);
         Prime31.P31Prefs.setInt("S1C2parallel", 1);
         panel.SetActive(true);
         selection.Decrement();
+        Assert.Equal("AnnaS1C2_1cheap", dress.sprite.name);
+        Assert.Equal("AnnaS1C2_1cheap", description.GetComponent<TextLocalize>().key);
         Assert.True(coinPanel.activeSelf);
         selection.Choose();
         Assert.Equal(50, StoreConstants.totalCoins);
+        Assert.Equal("AnnaS1C2_1cheap", dress.sprite.name);
         panel.SetActive(true);
         selection.Decrement();
         Assert.False(coinPanel.activeSelf);
