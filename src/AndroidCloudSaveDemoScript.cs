@@ -43,6 +43,9 @@ public class AndroidCloudSaveDemoScript : MonoBehaviour
 
     void OnEnable()
     {
+        // Removed first, so enabling the screen again does not subscribe the handlers twice.
+        GPGManager.authenticationSucceededEvent -= GPGManager_authenticationSucceededEvent;
+        GPGManager.authenticationFailedEvent -= GPGManager_authenticationFailedEvent;
         GPGManager.authenticationSucceededEvent += GPGManager_authenticationSucceededEvent;
         GPGManager.authenticationFailedEvent += GPGManager_authenticationFailedEvent;
     }

@@ -118,8 +118,8 @@ public class ChapterPlay : MonoBehaviour {
 	}
 	/// <summary>
 	/// x is the chapter number across the story. Past the first part it selects part 2 and converts
-	/// to the number within it: with 6 per part, x = 9 gives part 2 chapter 3. At or below 6 the
-	/// current part is left unchanged.
+	/// to the number within it: with 6 per part, x = 9 gives part 2 chapter 3. At or below 6 it
+	/// selects part 1.
 	/// </summary>
 	public void PlayChapter(int x){
 		int temp;
@@ -127,6 +127,8 @@ public class ChapterPlay : MonoBehaviour {
 		if (x > temp) {
 			GameConstants.currentPlayingStoryPart = 2;
 			x -= temp;
+		} else {
+			GameConstants.currentPlayingStoryPart = 1;
 		}
 	
 		GameConstants.currentChapterNumber = x;

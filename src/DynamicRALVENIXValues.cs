@@ -92,15 +92,15 @@ public class DynamicRALVENIXValues : MonoBehaviour {
 
 				Hashtable result = reqData["result"] as Hashtable;
 
-				Hashtable promo = result["ingame_promo"] as Hashtable;
+				Hashtable promo = result?["ingame_promo"] as Hashtable;
 				
-				Hashtable promos = result["more_games"] as Hashtable;
+				Hashtable promos = result?["more_games"] as Hashtable;
 				
-				Hashtable one = promos["one"] as Hashtable;
+				Hashtable one = promos?["one"] as Hashtable;
 				
-				Hashtable two = promos["two"] as Hashtable;
+				Hashtable two = promos?["two"] as Hashtable;
 				
-				Hashtable three = promos["three"] as Hashtable;	
+				Hashtable three = promos?["three"] as Hashtable;	
 
 				if(result != null)	
 				{

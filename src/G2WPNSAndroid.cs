@@ -55,6 +55,10 @@ public class G2WPNSAndroid : MonoBehaviour
     {
         if (!focus )
         {
+           // Removed first, so each handler stays subscribed once however often focus is lost.
+           GoogleCloudMessagingManager.registrationSucceededEvent -= onRegistrationReceived;
+           GoogleCloudMessagingManager.notificationReceivedEvent -= onNotificationReceived;
+           GoogleCloudMessagingManager.registrationFailedEvent -= onRegFailed;
            GoogleCloudMessagingManager.registrationSucceededEvent += onRegistrationReceived;
            GoogleCloudMessagingManager.notificationReceivedEvent += onNotificationReceived;
            GoogleCloudMessagingManager.registrationFailedEvent += onRegFailed;

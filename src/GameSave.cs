@@ -121,17 +121,17 @@ public class GameSave : MonoBehaviour
         for (int i = 0; i < gameSaveData.gameValues.Count; i++)
         {
             string key = gameSaveData.gameValues.Keys.ElementAt(i);
-            // Only int, float and string values reach PlayerPrefs. Values of any other type stay
-            // only in the in-memory table.
-            if (gameSaveData.gameValues[key].GetType() == typeof(int))
+            // Only int, float and string values reach PlayerPrefs. Null values and values of any
+            // other type stay only in the in-memory table.
+            if (gameSaveData.gameValues[key]?.GetType() == typeof(int))
             {
                 PlayerPrefs.SetInt(key, (int)gameSaveData.gameValues[key]);
             }
-            else if (gameSaveData.gameValues[key].GetType() == typeof(float))
+            else if (gameSaveData.gameValues[key]?.GetType() == typeof(float))
             {
                 PlayerPrefs.SetFloat(key, (float)gameSaveData.gameValues[key]);
             }
-            else if (gameSaveData.gameValues[key].GetType() == typeof(string))
+            else if (gameSaveData.gameValues[key]?.GetType() == typeof(string))
             {
                 PlayerPrefs.SetString(key, (string)gameSaveData.gameValues[key]);
             }

@@ -57,11 +57,12 @@ public class MovesTimer : MonoBehaviour
         string TotalMinutes;
         string TotalSeconds;
 
-        // Counts down from freeMovesTime-1 hours and 59 minutes. E.g. freeMovesTime 3 and 1h 20m
-        // 5s elapsed gives "1: 39: 55".
-        Hours = string.Format("{0:00}", ((DynamicConstants.freeMovesTime -1) - gettingDays.Hours).ToString() + ": ");
-        TotalMinutes = string.Format("{0:00}", (59 - gettingDays.Minutes).ToString() + ": ");
-        TotalSeconds = string.Format("{0:00}", (60 - gettingDays.Seconds).ToString());
+        // Counts down from freeMovesTime hours. E.g. freeMovesTime 3 and 1h 20m 5s elapsed gives
+        // "01: 39: 55".
+        TimeSpan remaining = TimeSpan.FromHours(DynamicConstants.freeMovesTime) - gettingDays;
+        Hours = string.Format("{0:00}", (int)remaining.TotalHours) + ": ";
+        TotalMinutes = string.Format("{0:00}", remaining.Minutes) + ": ";
+        TotalSeconds = string.Format("{0:00}", remaining.Seconds);
         string TimerCalculation = string.Empty + Hours + string.Empty + TotalMinutes + string.Empty + TotalSeconds;
         return TimerCalculation;
     }

@@ -8,8 +8,8 @@ public class PauseUIScript : MonoBehaviour
     public GameObject settingsPopup;
     void OnEnable()
     {
-        // Enabling the menu pauses the game. Only Resume or Replay clear the flag; disabling does
-        // not.
+        // Enabling the menu pauses the game. Resume, Replay and Home clear the flag; disabling
+        // does not. Replay and Home also leave a dress selection that was showing.
         Pause.isPaused = true;
         StoryName.text = GameConstants.getFullStoryName(GameConstants.currentStoryNumber);
     }	
@@ -26,7 +26,8 @@ public class PauseUIScript : MonoBehaviour
     
     public void Home()
     {
-		// Home leaves Pause.isPaused as it is.
+		Pause.isPaused = false;
+		DressSelectionIngame.isDressSelectionShowing = false;
 		RALVENIXAdHelper.instance.CheckForInterstitial();
         SceneManager.LoadScene("_StoriesSelection");
        
@@ -37,6 +38,7 @@ public class PauseUIScript : MonoBehaviour
         // Saved before the reload so the restarted scene can read it.
         PlayerPrefs.SetInt("isRestart", 1);
         Pause.isPaused = false;
+        DressSelectionIngame.isDressSelectionShowing = false;
         // LoadScene finishes on the next frame, so the events below still log the current story
         // and balances.
         SceneManager.LoadScene("Story" + GameConstants.currentStoryNumber);

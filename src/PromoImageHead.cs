@@ -191,7 +191,7 @@ public class PromoImageHead : MonoBehaviour
                 }
                 else if (isPromo2)
                 {
-                    Application.OpenURL("https://play.google.com/store/apps/details?id=com.ralnovan.friendsforeverindianstories&referrer=utm_source%3Dalso_play%26utm_campaign%3DFFI_in_decisions\n");
+                    Application.OpenURL("https://play.google.com/store/apps/details?id=com.ralnovan.friendsforeverindianstories&referrer=utm_source%3Dalso_play%26utm_campaign%3DFFI_in_decisions");
                 }
                 else if (isPromo3)
                 {

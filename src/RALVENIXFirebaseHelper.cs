@@ -7,6 +7,7 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
 
 	private static string currentEvent = String.Empty;
 	private static List<Parameter> listOfParams = new List<Parameter>();
+	private static List<string> paramNames = new List<string>();
 
 	public static void StartSession()
 	{
@@ -44,7 +45,9 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
 		{
 			LogFireBaseEvent("spend_virtual_currency", 
 				"coin_source", "bought");
-            StoreConstants.boughtCoins -= coinToUnlock;
+            // Bought coins short of the cost are used up, and earned coins pay the rest.
+            StoreConstants.earnedCoins -= Math.Max(0, coinToUnlock - StoreConstants.boughtCoins);
+            StoreConstants.boughtCoins = Math.Max(0, StoreConstants.boughtCoins - coinToUnlock);
 		}
 		else 
 		{
@@ -61,7 +64,8 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
 
 	public static void LogFireBaseEvent(string eventCategory, string eventAction, string eventLabel)
 	{
-        if (currentEvent == String.Empty || currentEvent == eventCategory)
+        // A parameter name the buffered event already holds starts a new event of that category.
+        if (currentEvent == String.Empty || (currentEvent == eventCategory && !paramNames.Contains(eventAction)))
         {
             currentEvent = eventCategory;
             listOfParams.Add(new Parameter(eventAction, eventLabel));
@@ -71,13 +75,15 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
             FirebaseAnalytics.LogEvent(currentEvent, listOfParams.ToArray());
             currentEvent = eventCategory;
             listOfParams.Clear();
+            paramNames.Clear();
             listOfParams.Add(new Parameter(eventAction, eventLabel));
         }
+        paramNames.Add(eventAction);
 	}
 
     public static void LogFireBaseEvent(string eventCategory, string eventAction, int eventLabel)
     {
-        if (currentEvent == String.Empty || currentEvent == eventCategory)
+        if (currentEvent == String.Empty || (currentEvent == eventCategory && !paramNames.Contains(eventAction)))
         {
             currentEvent = eventCategory;
             listOfParams.Add(new Parameter(eventAction, (long)eventLabel));
@@ -87,8 +93,10 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
             FirebaseAnalytics.LogEvent(currentEvent, listOfParams.ToArray());
             currentEvent = eventCategory;
             listOfParams.Clear();
+            paramNames.Clear();
             listOfParams.Add(new Parameter(eventAction, (long)eventLabel));
         }
+        paramNames.Add(eventAction);
 
     }
 }

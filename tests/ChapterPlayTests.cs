@@ -142,10 +142,10 @@ public class ChapterPlayTests : GameTest
         Host.Frame();
         Assert.Equal("Story1", SceneManager.GetActiveScene().name);
 
-        // At or below a part's length the current part stays.
+        // At or below a part's length it is the first part's chapter, even after part 2.
         play = Screen();
         play.PlayChapter(5);
-        Assert.Equal(2, GameConstants.currentPlayingStoryPart);
+        Assert.Equal(1, GameConstants.currentPlayingStoryPart);
         Assert.Equal(5, GameConstants.currentChapterNumber);
     }
 }

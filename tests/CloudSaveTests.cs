@@ -19,6 +19,8 @@ public class CloudSaveTests : GameTest
 	public void ValuesSavedAsASnapshotLoadBackIntoMemoryAndPlayerPrefs()
 	{
 		GameSave save = NewGameSave();
+		// A null value is kept and passed over on load, ahead of the others.
+		save.SetValue<string>("nickname", null);
 		save.SetValue("coins", 120);
 		save.SetValue("name", "Ann");
 		save.SetValue("speed", 1.5f);
@@ -39,6 +41,7 @@ public class CloudSaveTests : GameTest
 		Assert.Equal(130, PlayerPrefs.GetInt("coins"));
 		Assert.Equal("Ann", PlayerPrefs.GetString("name"));
 		Assert.Equal(1.5f, PlayerPrefs.GetFloat("speed"));
+		Assert.False(PlayerPrefs.HasKey("nickname"));
 	}
 
 	[Fact]

@@ -81,12 +81,13 @@ public class CoreTests : GameTest
         StoreConstants.boughtCoins = 40;
         StoreConstants.earnedCoins = 100;
         RALVENIXFireBaseHelper.spendVirtualCurrency(50, "dress");
-        Assert.Equal(-10, StoreConstants.boughtCoins);
+        Assert.Equal(0, StoreConstants.boughtCoins);
         RALVENIXFireBaseHelper.spendVirtualCurrency(50, "dress");
-        Assert.Equal(50, StoreConstants.earnedCoins);
+        Assert.Equal(40, StoreConstants.earnedCoins);
+        // The same event twice is sent as two.
         RALVENIXFireBaseHelper.LogFireBaseEvent("music", "state", 0);
-        Assert.Contains("Analytics: spend_virtual_currency item_name=dress, coin_source=bought, virtual_currency_name=coin, value=50, "
-            + "item_name=dress, coin_source=earned, virtual_currency_name=coin, value=50", Host.Log);
+        Assert.Contains("Analytics: spend_virtual_currency item_name=dress, coin_source=bought, virtual_currency_name=coin, value=50", Host.Log);
+        Assert.Contains("Analytics: spend_virtual_currency item_name=dress, coin_source=earned, virtual_currency_name=coin, value=50", Host.Log);
     }
 
     InGameMusicManager Music(int clips, int chapter)

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         // The game's static state outlives a scene, as in Unity; a new test starts a new game.
         Set(typeof(RALVENIXFireBaseHelper), "currentEvent", string.Empty);
         Get<System.Collections.IList>(typeof(RALVENIXFireBaseHelper), "listOfParams").Clear();
+        Get<System.Collections.IList>(typeof(RALVENIXFireBaseHelper), "paramNames").Clear();
         foreach (string e in new[] { "OnCoinsUpdated", "OnMovesUpdated", "OnMovesFinished" })
         {
             Set(typeof(StoreConstants), e, null);

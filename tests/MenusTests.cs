@@ -188,10 +188,13 @@ public class MenusTests : GameTest
 		pause.Resume();
 		Assert.False(Pause.isPaused);
 
+		// Replay and Home leave a dress selection that was showing, and the pause with it.
 		pause.gameObject.SetActive(true);
+		DressSelectionIngame.isDressSelectionShowing = true;
 		pause.Replay();
 		Host.Frame();
 		Assert.False(Pause.isPaused);
+		Assert.False(DressSelectionIngame.isDressSelectionShowing);
 		Assert.Equal(1, PlayerPrefs.GetInt("isRestart"));
 		Assert.True(pause == null);
 		FlushAnalytics();
@@ -203,8 +206,11 @@ public class MenusTests : GameTest
 		GameConstants.isInterstitialLoaded = true;
 		pause = PauseMenu();
 		pause.gameObject.SetActive(true);
+		DressSelectionIngame.isDressSelectionShowing = true;
 		pause.Home();
 		Host.Frame();
+		Assert.False(Pause.isPaused);
+		Assert.False(DressSelectionIngame.isDressSelectionShowing);
 		AssertLogged("IronSource: interstitial shown");
 		Assert.Equal("_StoriesSelection", SceneManager.GetActiveScene().name);
 	}
@@ -302,7 +308,8 @@ public class MenusTests : GameTest
 		AssertLogged("Notification in 3600 s: Decisions " + DynamicConstants.timerText);
 		Host.Frame();
 		Assert.True(timerDisplay.messagetext.gameObject.activeSelf);
-		Assert.StartsWith("0: 59: ", timerDisplay.timertext.text);
+		// A second at most has gone by.
+		Assert.Contains(timerDisplay.timertext.text, new[] { "01: 00: 00", "00: 59: 59" });
 		Assert.Equal(0, StoreConstants.totalMoves);
 
 		// A start freeMovesTime (1) hours back, read again after a restart, pays the award.

@@ -67,6 +67,13 @@ public class ServicesTests : GameTest
 			Assert.Equal("POST", post.method);
 			Assert.Equal("http://androidpns.ralnovan.example/android_devices/add" + query, post.url);
 			Assert.Equal(query, post.body);
+
+			// However often focus is lost, a new registration is posted once.
+			Host.SendApplicationFocus(false);
+			Host.SendApplicationFocus(false);
+			GoogleCloudMessaging.register("YOUR_GCM_SENDER_ID");
+			Host.Frame();
+			Assert.Equal(2, server.posts.Count);
 		}
 		Assert.Equal(new[] { "http://promo.example/sale" }, Application.openedURLs);
 		Assert.Empty(GoogleCloudMessaging.queuedNotifications);

@@ -313,6 +313,18 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>Sends OnApplicationFocus to every active behaviour, as the device does.</summary>
+        public static void SendApplicationFocus(bool focus)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (Running(mb))
+                {
+                    Call(mb, "OnApplicationFocus", focus);
+                }
+            }
+        }
+
         internal static void Fail(Exception e)
         {
             Errors.Add(e);
