@@ -51,8 +51,9 @@ public class CharacterAccessories : MonoBehaviour {
 	public void RemoveAllAccessories(){
 		if (accessoriesGameObject != null) {
 			foreach (GameObject obj in accessoriesGameObject) {
-				// Every slot must be non-null and carry a SpriteRenderer, unlike the single-slot
-				// methods which skip empty slots.
+				// Empty slots are skipped, as in the single-slot methods; the others must carry a
+				// SpriteRenderer.
+				if (obj == null) continue;
 				SpriteRenderer render = obj.GetComponent<SpriteRenderer> ();
 				render.sprite = null;
 				render.enabled = false;

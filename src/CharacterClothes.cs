@@ -265,7 +265,7 @@ public class CharacterClothes : MonoBehaviour {
 
     /// <summary>
     /// Like WearPurchasedDress, but for a given chapter number counted across the whole story. For
-    /// a branch with no parallel ID it reads the parent chapter's plain key, not this chapter's.
+    /// a branch with no parallel ID it reads this chapter's plain key, where PurchaseDress saves.
     /// </summary>
     public void WearPurchasedDressFromLevel(int chapter){
         SpriteRenderer dressSpriteRenderer = dressObject.GetComponent<SpriteRenderer>();
@@ -287,7 +287,7 @@ public class CharacterClothes : MonoBehaviour {
                     dressName = P31Prefs.getString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + parallelChapter + "_2lastchosen");
                     break;
                 default:
-                    dressName = P31Prefs.getString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + parallelChapter + "lastchosen");
+                    dressName = P31Prefs.getString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + chapter + "lastchosen");
                     break;
             }
         }

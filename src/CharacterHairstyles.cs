@@ -72,6 +72,7 @@ public class CharacterHairstyles : MonoBehaviour {
 	public void WearDefaultHairstyle()
 	{
 		SpriteRenderer hairstyleSpriteRenderer = hairstylesGameObject[0].GetComponent<SpriteRenderer>();
+		hairstyleSpriteRenderer.enabled = true;
 		hairstyleSpriteRenderer.sprite = defaultselectedHairstyle;
 	}
 
@@ -111,8 +112,8 @@ public class CharacterHairstyles : MonoBehaviour {
     }
 
     /// <summary>
-    /// RemoveHairstyle(0) also hides the default hairstyle until it is added again or OnEnable
-    /// runs.
+    /// RemoveHairstyle(0) also hides the default hairstyle until it is added or worn again, as
+    /// OnEnable does.
     /// </summary>
     public void RemoveHairstyle(int order){
         if (hairstylesGameObject[order] != null)

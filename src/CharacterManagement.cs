@@ -460,6 +460,31 @@ public class CharacterManagement : MonoBehaviour {
                                 BringInToRightPrimary(talkingCharacter);
                             }
                         }
+                        else
+                        {
+                            // A new pair replaces the one who spoke alone.
+                            if (previousTalkingPosition == "left")
+                            {
+                                SendOutFromLeft(previousTalkingCharacter);
+                            }
+                            else if (previousTalkingPosition == "right")
+                            {
+                                SendOutFromRight(previousTalkingCharacter);
+                            }
+                            previousTalkingCharacter.gameObject.SetActive(false);
+                            talkingCharacter.gameObject.SetActive(true);
+                            otherCharacter.gameObject.SetActive(true);
+                            if (position == "left")
+                            {
+                                BringInToLeftPrimary(talkingCharacter);
+                                BringInToRightSecondary(otherCharacter);
+                            }
+                            else if (position == "right")
+                            {
+                                BringInToRightPrimary(talkingCharacter);
+                                BringInToLeftSecondary(otherCharacter);
+                            }
+                        }
                     }
                     else if (previousCharacters == 2)
                     {
@@ -640,7 +665,7 @@ public class CharacterManagement : MonoBehaviour {
                             BringUpLeft(talkingCharacter);
                             previousOtherCharacter.gameObject.SetActive(false);
                             otherCharacter.gameObject.SetActive(true);
-                            BringInToLeftSecondary(otherCharacter);
+                            BringInToRightSecondary(otherCharacter);
                         }
                     }
                     
@@ -672,14 +697,14 @@ public class CharacterManagement : MonoBehaviour {
                         if (previousTalkingPosition == "left")
                         {
                             SendBackRight(otherCharacter);
-                            SendOutFromLeft(previousOtherCharacter);
+                            SendOutFromRight(previousOtherCharacter);
                             previousOtherCharacter.gameObject.SetActive(false);
                             talkingCharacter.gameObject.SetActive(true);
                             BringInToLeftPrimary(talkingCharacter);
                         }
                         else if (previousTalkingPosition == "right")
                         {
-                            SendOutFromRight(previousOtherCharacter);
+                            SendOutFromLeft(previousOtherCharacter);
                             SendBackRight(otherCharacter);
                             previousOtherCharacter.gameObject.SetActive(false);
                             talkingCharacter.gameObject.SetActive(true);

@@ -28,8 +28,8 @@ public class DressSelectionIngame : MonoBehaviour
 		StartCoroutine(ShowCharacter());
 		isDressSelectionShowing = true;
 		Pause.isPaused = true;
-		// selectedClothes starts at 1, so this first Increment moves the view to the second
-		// outfit.
+		// Every opening starts from 0, so this first Increment shows the free first outfit.
+		selectedClothes = 0;
 		Increment();
 	}
 

@@ -371,6 +371,31 @@ public class MoreCharacters : MonoBehaviour {
                                 BringInToRightPrimary(talkingCharacter);
                             }
                         }
+                        else
+                        {
+                            // A new pair replaces the one who spoke alone.
+                            if (previousTalkingPosition == "left")
+                            {
+                                SendOutFromLeft(previousTalkingCharacter);
+                            }
+                            else if (previousTalkingPosition == "right")
+                            {
+                                SendOutFromRight(previousTalkingCharacter);
+                            }
+                            previousTalkingCharacter.gameObject.SetActive(false);
+                            talkingCharacter.gameObject.SetActive(true);
+                            otherCharacter.gameObject.SetActive(true);
+                            if (position == "left")
+                            {
+                                BringInToLeftPrimary(talkingCharacter);
+                                BringInToRightSecondary(otherCharacter);
+                            }
+                            else if (position == "right")
+                            {
+                                BringInToRightPrimary(talkingCharacter);
+                                BringInToLeftSecondary(otherCharacter);
+                            }
+                        }
                     }
                     else if (previousCharacters == 2)
                     {
@@ -535,7 +560,7 @@ public class MoreCharacters : MonoBehaviour {
                             BringUpLeft(talkingCharacter);
                             previousOtherCharacter.gameObject.SetActive(false);
                             otherCharacter.gameObject.SetActive(true);
-                            BringInToLeftSecondary(otherCharacter);
+                            BringInToRightSecondary(otherCharacter);
                         }
                     }
                     else if (position == "right") 
@@ -564,14 +589,14 @@ public class MoreCharacters : MonoBehaviour {
                         if (previousTalkingPosition == "left")
                         {
                             SendBackRight(otherCharacter);
-                            SendOutFromLeft(previousOtherCharacter);
+                            SendOutFromRight(previousOtherCharacter);
                             previousOtherCharacter.gameObject.SetActive(false);
                             talkingCharacter.gameObject.SetActive(true);
                             BringInToLeftPrimary(talkingCharacter);
                         }
                         else if (previousTalkingPosition == "right")
                         {
-                            SendOutFromRight(previousOtherCharacter);
+                            SendOutFromLeft(previousOtherCharacter);
                             SendBackRight(otherCharacter);
                             previousOtherCharacter.gameObject.SetActive(false);
                             talkingCharacter.gameObject.SetActive(true);

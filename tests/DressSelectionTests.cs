@@ -94,7 +94,9 @@ public class DressSelectionTests : GameTest
         Assert.True(Pause.isPaused);
         Assert.True(DressSelectionIngame.isDressSelectionShowing);
         Assert.False(anna.gameObject.activeSelf);
-        // It opens on the cheap outfit, worn, with its price and its name as the description key.
+        // The cheap outfit, next to the free one it opens on, is worn, with its price and its name
+        // as the description key.
+        selection.Increment();
         Assert.Equal("AnnaS1C3cheap", dress.sprite.name);
         Assert.Equal("AnnaS1C3cheap", description.GetComponent<TextLocalize>().key);
         Assert.True(coinPanel.activeSelf);
@@ -127,7 +129,7 @@ public class DressSelectionTests : GameTest
 
         // Bought once, it is free from then on.
         panel.SetActive(true);
-        selection.Decrement();
+        selection.Increment();
         Assert.False(coinPanel.activeSelf);
         selection.Choose();
         Assert.Equal(75, StoreConstants.totalCoins);
@@ -138,7 +140,7 @@ public class DressSelectionTests : GameTest
         Prime31.P31Prefs.setInt("S1C4parallelof", 2);
         Prime31.P31Prefs.setInt("S1C2parallel", 1);
         panel.SetActive(true);
-        selection.Decrement();
+        selection.Increment();
         Assert.Equal("AnnaS1C2_1cheap", dress.sprite.name);
         Assert.Equal("AnnaS1C2_1cheap", description.GetComponent<TextLocalize>().key);
         Assert.True(coinPanel.activeSelf);
@@ -146,7 +148,7 @@ public class DressSelectionTests : GameTest
         Assert.Equal(50, StoreConstants.totalCoins);
         Assert.Equal("AnnaS1C2_1cheap", dress.sprite.name);
         panel.SetActive(true);
-        selection.Decrement();
+        selection.Increment();
         Assert.False(coinPanel.activeSelf);
         selection.Choose();
         Assert.Equal(50, StoreConstants.totalCoins);
@@ -158,7 +160,7 @@ public class DressSelectionTests : GameTest
     {
         BuildStoryScene();
         panel.SetActive(true);
-        selection.Increment();
+        selection.Decrement();
         Assert.Equal("AnnaS1C3expensive", dress.sprite.name);
         Assert.Equal("50", price.text);
         Assert.Equal(Color.white, dots[2].GetComponent<Image>().color);

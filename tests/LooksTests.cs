@@ -125,6 +125,11 @@ public class LooksTests : GameTest
         Assert.Equal("long_bun", h0.sprite.name);
         hair.RemoveAllHairstyles();
         Assert.False(h0.enabled);
+
+        // A new default is shown again.
+        hair.ChangeDefaultHairStyle(1);
+        Assert.True(h0.enabled);
+        Assert.Equal("plain", h0.sprite.name);
     }
 
     [Fact]

@@ -91,6 +91,21 @@ public class StagingTests : GameTest
         Assert.False(c[1].gameObject.activeSelf);
         AssertAt(c[2], 1.4f, -0.7f, -0.35f);
         AssertAt(c[3], 2.8f, 0.5f, 0.27f);
+
+        // The speaker crosses back with a new listener, who stands on the other side.
+        Line(stage, 2, c[1], c[2], "right");
+        Line(stage, 2, c[0], c[2], "left");
+        Host.Frames(3);
+        AssertAt(c[2], 1.4f, -0.7f, -0.35f);
+        AssertAt(c[0], 2.8f, 0.5f, 0.27f);
+
+        // A new pair replaces one who spoke alone.
+        Line(stage, 1, null, c[3], "left");
+        Line(stage, 2, c[1], c[0], "right");
+        Host.Frames(3);
+        Assert.False(c[3].gameObject.activeSelf);
+        AssertAt(c[0], 2.6f, -0.7f, 0.35f);
+        AssertAt(c[1], 1.2f, 0.5f, -0.27f);
         Assert.Empty(Host.Errors);
     }
 
@@ -226,5 +241,20 @@ public class StagingTests : GameTest
         Line(stage, 2, c[0], c[1], "right");
         Host.Frames(3);
         AssertAt(c[0], 1f, 0.3f, 0.3f);
+
+        // The speaker crosses with a new listener, who stands on the other side.
+        Line(stage, 2, c[2], c[1], "left");
+        Host.Frames(3);
+        AssertAt(c[1], 1.3f, -0.9f, 0.4f);
+        AssertAt(c[2], 3f, 0.3f, 0.3f);
+
+        // A new pair replaces one who spoke alone.
+        Line(stage, 1, null, c[3], "right");
+        Line(stage, 2, c[1], c[0], "left");
+        Host.Frames(3);
+        Assert.False(c[3].gameObject.activeSelf);
+        AssertAt(c[0], 1.3f, -0.9f, 0.4f);
+        AssertAt(c[1], 3f, 0.3f, 0.3f);
+        Assert.Empty(Host.Errors);
     }
 }
