@@ -51,7 +51,7 @@ public class FeedbackTests : GameTest
 
 		form.age.value = form.age.options.FindIndex(o => o.text == "13 - 16");
 		form.gender.value = form.gender.options.FindIndex(o => o.text == "Girl");
-		RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
+		FlushAnalytics();
 		using (GameServer server = new GameServer(dataPath))
 		{
 			form.feedback();
@@ -64,7 +64,7 @@ public class FeedbackTests : GameTest
 		Assert.Equal(0, form.gender.value);
 		Host.Frame();
 		Assert.Equal("", form.feedbackText.text);
-		RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
+		FlushAnalytics();
 		Assert.Contains("Analytics: feedback submit=F", Host.Log);
 
 		form.HideFeedBackPanel("Close");

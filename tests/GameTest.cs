@@ -57,6 +57,17 @@ public abstract class GameTest : IDisposable
         };
     }
 
+    /// <summary>Analytics parameters go out when another event starts; this sends the pending one.</summary>
+    protected static void FlushAnalytics()
+    {
+        RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
+    }
+
+    protected static void AssertLogged(string text)
+    {
+        Assert.Contains(Host.Log, line => line.Contains(text));
+    }
+
     /// <summary>A new object under parent; an inactive one defers Awake until it is activated.</summary>
     protected static GameObject Make(string name, GameObject parent = null, bool active = true)
     {

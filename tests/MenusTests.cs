@@ -35,16 +35,6 @@ public class MenusTests : GameTest
 		Host.Frame();
 	}
 
-	static void FlushAnalytics()
-	{
-		RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
-	}
-
-	static void AssertLogged(string text)
-	{
-		Assert.Contains(Host.Log, line => line.Contains(text));
-	}
-
 	/// <summary>A new session, started as the game starts it; loading IntroScreen clears the scene.</summary>
 	static void StartSession()
 	{

@@ -15,11 +15,6 @@ public class PromoTests : GameTest
 		FlushAnalytics();
 	}
 
-	static void FlushAnalytics()
-	{
-		RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
-	}
-
 	static string Promo(string key, int n)
 	{
 		return "\"" + key + "\":{\"image_url\":\"http://s01.games-server.example/promo/" + n + ".png\",\"click_url\":\"http://promo.example/click" + n + "\",\"campaign\":\"c" + n + "\"}";

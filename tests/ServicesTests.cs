@@ -7,12 +7,6 @@ using Xunit;
 /// <summary>J25 store prices, J26 push notifications, J27 location permission and consent.</summary>
 public class ServicesTests : GameTest
 {
-	/// <summary>Analytics parameters go out when another event starts; this sends the pending one.</summary>
-	static void FlushAnalytics()
-	{
-		RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
-	}
-
 	static IAPProduct Pack(string id, string price)
 	{
 		return new IAPProduct { productId = "com.ralnovan.decisions." + id, price = price, currencyCode = "INR" };

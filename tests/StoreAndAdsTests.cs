@@ -29,17 +29,6 @@ public class StoreAndAdsTests : GameTest
 		Host.Frame();
 	}
 
-	/// <summary>Analytics parameters go out when another event starts; this sends the pending one.</summary>
-	static void FlushAnalytics()
-	{
-		RALVENIXFireBaseHelper.LogFireBaseEvent("test_flush", "x", 0);
-	}
-
-	static void AssertLogged(string text)
-	{
-		Assert.Contains(Host.Log, line => line.Contains(text));
-	}
-
 	static ChapterEnd EndScreen()
 	{
 		GameObject screen = Make("ChapterEnd", null, false);
