@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J5: the chapter start screen (ChapterPlay) of story 1, 30 chapters in 2 parts.</summary>
+/// <summary>The chapter start screen (ChapterPlay) of story 1, 30 chapters in 2 parts.</summary>
 public class ChapterPlayTests : GameTest
 {
     readonly Sprite part1 = new Sprite { name = "S1part1" };

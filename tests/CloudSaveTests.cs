@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J24 cloud save: GameSave's table as a snapshot, and the demo screen after sign-in.</summary>
+/// <summary>Cloud save: GameSave's table as a snapshot, and the demo screen after sign-in.</summary>
 public class CloudSaveTests : GameTest
 {
 	static GameSave NewGameSave()

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J4 navigation, J21 coins and moves, J29 analytics, J30 music, J31 pointer, J32 story facts.</summary>
+/// <summary>Navigation, coins and moves, analytics, music, pointer checks and story facts.</summary>
 public class CoreTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J16: the story scene's in-game dress selection, opened while a story block waits on the command
+/// The story scene's in-game dress selection, opened while a story block waits on the command
 /// that showed it. Story 1 has 12 chapters in 3 parts; part 1, chapter 3 is its chapter 3, so
 /// Anna's outfits there are AnnaS1C3cheap and AnnaS1C3expensive, priced 25 and 50.
 /// </summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J20 feedback form.</summary>
+/// <summary>The feedback form.</summary>
 public class FeedbackTests : GameTest
 {
 	GameObject panel, popup;

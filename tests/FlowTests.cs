@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J13 background, J14 flow and prefs commands, J15 auto play: commands run in a block.</summary>
+/// <summary>Background, flow and prefs commands, and auto play: commands run in a block.</summary>
 public class FlowTests : GameTest
 {
     internal static GameObject Chart()

@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J9 outfits, J10 hair, accessories and features, J11 variations and expressions, J12 look commands.</summary>
+/// <summary>Outfits, hair, accessories and features, variations and expressions, and the look commands.</summary>
 public class LooksTests : GameTest
 {
     static Sprite S(string name)

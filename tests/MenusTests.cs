@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>J3 story selection, J18 pause menu, J19 back key, J22 free-moves timer.</summary>
+/// <summary>Story selection, the pause menu, the back key and the free-moves timer.</summary>
 public class MenusTests : GameTest
 {
 	public MenusTests()

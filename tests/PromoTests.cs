@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J28 promo tiles, with the images and links the game server's config names.</summary>
+/// <summary>Promo tiles, with the images and links the game server's config names.</summary>
 public class PromoTests : GameTest
 {
 	public PromoTests()

@@ -4,7 +4,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J25 store prices, J26 push notifications, J27 location permission and consent.</summary>
+/// <summary>Store prices, push notifications, and location permission and consent.</summary>
 public class ServicesTests : GameTest
 {
 	static IAPProduct Pack(string id, string price)

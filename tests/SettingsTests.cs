@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J17: the settings panel (SettingsUIScript): sound, language and links.</summary>
+/// <summary>The settings panel (SettingsUIScript): sound, language and links.</summary>
 public class SettingsTests : GameTest
 {
     readonly Sprite soundOn = new Sprite { name = "soundOn" };

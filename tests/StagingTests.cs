@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J7 and J8: the story scene's stage ("Center" view at x 2, characters with MoveScale under
+/// The story scene's stage ("Center" view at x 2, characters with MoveScale under
 /// "Characters", dialog boxes under "DialogBoxes") driven line by line as the story's commands do.
 /// </summary>
 public class StagingTests : GameTest
@@ -217,7 +217,7 @@ public class StagingTests : GameTest
         AssertAt(c[0], 1.3f, -0.9f, 0.4f);
         AssertAt(c[1], 3f, 0.3f, 0.3f);
 
-        // Issue 7, slip 1: the old listener must be known here, or sending it off throws.
+        // The old listener must be known here, or sending it off throws.
         Line(stage, 2, c[3], c[2], "left");
         Host.Frames(3);
         Assert.False(c[0].gameObject.activeSelf);

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 startup, J2 remote config and first-launch grant, J33 reload.</summary>
+/// <summary>Startup, remote config and the first-launch grant, and reload.</summary>
 public class StartupTests : GameTest
 {
     static string Analytics(string line) => Host.Log.FirstOrDefault(l => l.StartsWith("Analytics: " + line));

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J6 chapter end, J23 out-of-coins/moves popups, and the ads and store they open.</summary>
+/// <summary>Chapter end, the out-of-coins/moves popups, and the ads and store they open.</summary>
 public class StoreAndAdsTests : GameTest
 {
 	public StoreAndAdsTests()
