@@ -188,6 +188,6 @@ public class ChapterEnd : MonoBehaviour {
 		SceneManager.LoadScene ("Store", LoadSceneMode.Additive);
 	}
 	public void OnWatchVideoMoreCoins(){
-		RALVENIXAdHelper.ShowRewardedVideo ("endscreen_coins","ChapterEndScreen");
+		RALVENIXAdHelper.ShowRewardedVideo (GameConstants.RVP_EndScreenReward,"ChapterEndScreen");
 	}
 }

@@ -912,7 +912,7 @@ public class CharacterManagement : MonoBehaviour {
     {
         // Float division is used because integer division would cut 2160/1080 down to a whole
         // number, and most landscape screens would give 0.
-        ratio = (float)Screen.height / (float)Screen.width;
+        ratio = (float)Screen.height / Screen.width;
         
         SetAll();
     }

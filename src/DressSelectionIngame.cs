@@ -22,7 +22,7 @@ public class DressSelectionIngame : MonoBehaviour
 		// gives 4. The preference keys below use the absolute chapter 4 * (part - 1) + chapter, so
 		// part 2, chapter 3 is chapter 7.
 		numberOfChapters = DynamicConstants.storyChapters[GameConstants.currentStoryNumber - 1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber - 1];
-		CharacterManagement characterManagement = FindObjectOfType<CharacterManagement>().GetComponent<CharacterManagement>();
+		CharacterManagement characterManagement = FindObjectOfType<CharacterManagement>();
 		characterManagement.NoCharacter();
 		// The character is shown after a one-second delay, once NoCharacter has cleared the stage.
 		StartCoroutine(ShowCharacter());
@@ -372,7 +372,7 @@ public class DressSelectionIngame : MonoBehaviour
 		selectedCharacterTransform.Find("Highlights").gameObject.SetActive(true);
 		Transform characterMask = selectedCharacterTransform.Find("Mask");
 		characterMask.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-		CharacterManagement characterManagement = FindObjectOfType<CharacterManagement>().GetComponent<CharacterManagement>();
+		CharacterManagement characterManagement = FindObjectOfType<CharacterManagement>();
 		// The Fungus block must be advanced before the pause flags are cleared and this panel is
 		// hidden.
 		continueExecutionBlock();

@@ -54,10 +54,7 @@ public class G2WIAPHelper : MonoBehaviour {
                                  GameConstants.IAP_MOVEPACK_2,
                                  GameConstants.IAP_MOVEPACK_3};
 
-        string[] skus2 = skus;
-
-
-        IAP.requestProductData(skus2, skus, productList =>
+        IAP.requestProductData(skus, skus, productList =>
         {
             Utils.logObject(productList);
 

@@ -350,9 +350,7 @@ public class GameConstants
 	
 	public static string getSceneName()
 	{
-		string sName = string.Empty;
-		sName = "Story" + currentStoryNumber + "Scene";
-		return sName;
+		return "Story" + currentStoryNumber + "Scene";
 	}
 
 	public static int totalChaptersInStory()

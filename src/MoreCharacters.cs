@@ -31,8 +31,7 @@ public class MoreCharacters : MonoBehaviour {
     /// </summary>
     public Vector3 awayScale()
     {
-        Vector3 awayScale = new Vector3(0.2f, 0.2f, 0.2f);
-        return awayScale;
+        return new Vector3(0.2f, 0.2f, 0.2f);
     }
 
     /// <summary>
@@ -41,8 +40,7 @@ public class MoreCharacters : MonoBehaviour {
     /// </summary>
     public Vector3 primaryScale()
     {
-        Vector3 primaryScale = new Vector3(0.4f, 0.4f, 0.4f);
-        return primaryScale;
+        return new Vector3(0.4f, 0.4f, 0.4f);
     }
 
     /// <summary>
@@ -50,8 +48,7 @@ public class MoreCharacters : MonoBehaviour {
     /// </summary>
     public Vector3 secondaryScale()
     {
-        Vector3 secondaryScale = new Vector3(0.3f, 0.3f, 0.3f);
-        return secondaryScale;
+        return new Vector3(0.3f, 0.3f, 0.3f);
     }
 
     //Location are positions in relation to the active view, which is the center of the background
@@ -59,42 +56,36 @@ public class MoreCharacters : MonoBehaviour {
     {
        // Only x follows the view. y and z are fixed world values, so a view placed at a different
        // height still puts characters at y = 0. For example, a view at x = 10 gives (6.4, 0, 0).
-       Vector3 leftAwayPosition = new Vector3(activeView.transform.position.x - 3.6f, 0, 0);
-        return leftAwayPosition;
+       return new Vector3(activeView.transform.position.x - 3.6f, 0, 0);
         
     }
 
     public Vector3 rightAwayPosition()
     {
-        Vector3 rightAwayPosition = new Vector3(activeView.transform.position.x + 3.6f, 0, 0);
-        return rightAwayPosition;
+        return new Vector3(activeView.transform.position.x + 3.6f, 0, 0);
     }
 
     public Vector3 leftPrimaryPosition()
     {
         // Primary slots sit lower and closer to the centre than secondary slots (x ±0.7, y -0.9
         // against x ±1.0, y 0.3). The speaker therefore stands in front of and below the listener.
-        Vector3 leftPrimaryPosition = new Vector3(activeView.transform.position.x -0.7f, -0.9f, 0);
-        return leftPrimaryPosition;
+        return new Vector3(activeView.transform.position.x -0.7f, -0.9f, 0);
     }
 
     public Vector3 rightPrimaryPosition()
     {
-        Vector3 rightPrimaryPosition = new Vector3(activeView.transform.position.x + 0.7f, -0.9f, 0);
-        return rightPrimaryPosition;
+        return new Vector3(activeView.transform.position.x + 0.7f, -0.9f, 0);
     }
 
     public Vector3 leftSecondaryPosition()
     {
-        Vector3 leftSecondaryPosition = new Vector3(activeView.transform.position.x - 1.0f, 0.3f, 0);
-        return leftSecondaryPosition;
+        return new Vector3(activeView.transform.position.x - 1.0f, 0.3f, 0);
         
     }
 
     public Vector3 rightSecondaryPosition()
     {
-        Vector3 rightSecondaryPosition = new Vector3(activeView.transform.position.x + 1.0f, 0.3f, 0);
-        return rightSecondaryPosition;
+        return new Vector3(activeView.transform.position.x + 1.0f, 0.3f, 0);
         
     }
 
@@ -814,13 +805,11 @@ public class MoreCharacters : MonoBehaviour {
                     // A character named "you" (case-insensitive) starts at the left edge and
                     // everyone else at the right, 3.6 matching the away offset. These are local
                     // positions, relative to the "Characters" parent.
-                    Vector3 leftPosition = new Vector3(-3.6f, 0f, 0f);
-                    c.gameObject.transform.localPosition = leftPosition;
+                    c.gameObject.transform.localPosition = new Vector3(-3.6f, 0f, 0f);
                 }
                 else
                 {
-                    Vector3 rightPosition = new Vector3(3.6f, 0f, 0f);
-                    c.gameObject.transform.localPosition = rightPosition;
+                    c.gameObject.transform.localPosition = new Vector3(3.6f, 0f, 0f);
                 }
                 c.gameObject.SetActive(false); //Just in case
             }

@@ -17,7 +17,7 @@ public class OutOfCoinsPopupScript : MonoBehaviour
         {
             GameObject.Find("CoinValue").GetComponent<Text>().text = StoreConstants.CoinPack_Free.ToString();
         }
-        else if (SceneManager.GetActiveScene().name.ToLower().Contains("story"))
+        else if (scene.name.ToLower().Contains("story"))
         {
             GameObject.Find("CoinValue").GetComponent<Text>().text = StoreConstants.Rewarded_Coins.ToString();
         }
@@ -25,7 +25,7 @@ public class OutOfCoinsPopupScript : MonoBehaviour
   
     public void WatchAVideo()
     {
-        RALVENIXAdHelper.ShowRewardedVideo("coins_ingame", "Story");
+        RALVENIXAdHelper.ShowRewardedVideo(GameConstants.RVP_InGameCoins, "Story");
         OutOfCoinEvents("watch_video");
     }
 

@@ -16,7 +16,7 @@ public class OutOfMovesPopupScript : MonoBehaviour
         {
             GameObject.Find("MoveValue").GetComponent<Text>().text = StoreConstants.MovePack_Free.ToString();
         }
-        else if (SceneManager.GetActiveScene().name.ToLower().Contains("chapter"))
+        else if (scene.name.ToLower().Contains("chapter"))
         {
             GameObject.Find("MoveValue").GetComponent<Text>().text = StoreConstants.Rewarded_Moves.ToString();
 
@@ -26,7 +26,7 @@ public class OutOfMovesPopupScript : MonoBehaviour
 
     public void WatchAVideo()
     {
-        RALVENIXAdHelper.ShowRewardedVideo("moves_ingame", "Story");
+        RALVENIXAdHelper.ShowRewardedVideo(GameConstants.RVP_InGameMoves, "Story");
         OutOfMoveEvents("watch_video");
     }
 

@@ -81,8 +81,7 @@ public class PreloaderScript : MonoBehaviour
         // 1st and now the 3rd at 10:00 gives 2.
         DateTime installDatefull = new DateTime(installyear,installmonth,installDate);
        
-        DateTime adddate = DateTime.Now;
-        int days = (adddate - installDatefull).Days;
+        int days = (DateTime.Now - installDatefull).Days;
 
         GameConstants.daysSinceInstall = days;
         Debug.Log("INSTALL DAY COUNT " + days);

@@ -86,7 +86,7 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
         if (currentEvent == String.Empty || (currentEvent == eventCategory && !paramNames.Contains(eventAction)))
         {
             currentEvent = eventCategory;
-            listOfParams.Add(new Parameter(eventAction, (long)eventLabel));
+            listOfParams.Add(new Parameter(eventAction, eventLabel));
         }
         else
         {
@@ -94,7 +94,7 @@ public class RALVENIXFireBaseHelper : MonoBehaviour {
             currentEvent = eventCategory;
             listOfParams.Clear();
             paramNames.Clear();
-            listOfParams.Add(new Parameter(eventAction, (long)eventLabel));
+            listOfParams.Add(new Parameter(eventAction, eventLabel));
         }
         paramNames.Add(eventAction);
 

@@ -1,6 +1,3 @@
-using SAsyncOperation = UnityEngine.AsyncOperation;
-using UScene = UnityEngine.SceneManagement.Scene;
-using USceneMgr = UnityEngine.SceneManagement.SceneManager;
 using UnityEngine;
 using UnityEngine.UI;
 using Prime31;

@@ -34,8 +34,7 @@ namespace Fungus
 
         public override string GetSummary()
         {
-            string result = string.Empty;
-            return result;
+            return string.Empty;
         }
 
     }
