@@ -48,8 +48,8 @@ public class ChapterEnd : MonoBehaviour {
 
 					// Chapters per part, by integer division. For example, 12 chapters over 2
 					// parts gives 6, so chapter 6 marks the part completed.
-					int temp = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
-					if( GameConstants.currentChapterNumber == temp){			//	if last chapter of Part
+					int chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
+					if( GameConstants.currentChapterNumber == chaptersPerPart){			//	if last chapter of Part
 						GameConstants.isStoryPartCompleted =true;				//	complete story part  
 					}
 				} else {
@@ -74,35 +74,35 @@ public class ChapterEnd : MonoBehaviour {
 				RALVENIXFireBaseHelper.LogFireBaseEvent ("end_level", "closing_move_balance", StoreConstants.totalMoves);
 				RALVENIXFireBaseHelper.LogFireBaseEvent ("end_level", "coins_earned", DynamicConstants.levelEndCoinsAwarded);
 
-				int temp = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
-				if( GameConstants.currentChapterNumber == temp){		//	if last chapter
+				int chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
+				if( GameConstants.currentChapterNumber == chaptersPerPart){		//	if last chapter
 					GameConstants.isStoryPartCompleted =true;			//	complete story part  
 				}
 			}
 	}
 
 	public void Continue(){
-		int temp = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
-		bool check = false;
-		// currentChapterNumber counts within the part, from 1 to temp. It is advanced only below
-		// the part's last chapter.
-		if (GameConstants.currentChapterNumber < DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1]) {
+		int chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
+		bool isLastChapterOfPart = false;
+		// currentChapterNumber counts within the part, from 1 to chaptersPerPart. It is advanced
+		// only below the part's last chapter.
+		if (GameConstants.currentChapterNumber < chaptersPerPart) {
 			GameConstants.currentChapterNumber++;
 		}else{
-			check = true;
+			isLastChapterOfPart = true;
 		}
 		// With several parts, the last chapter of a part leads to story selection, and every part
 		// takes the same route. With one part the start screen always loads, even after the last
 		// chapter.
 		if (DynamicConstants.storyParts[GameConstants.currentStoryNumber - 1] > 1) {
 			if (GameConstants.currentPlayingStoryPart == 1) {
-				if(check == true){
+				if(isLastChapterOfPart == true){
 					SceneManager.LoadScene ("_StoriesSelection");	
 				}else{
 					SceneManager.LoadScene ("ChapterStartScreen");	
 				}
 			} else {
-				if(check == true){
+				if(isLastChapterOfPart == true){
 					SceneManager.LoadScene ("_StoriesSelection");	
 				}else{
 					SceneManager.LoadScene ("ChapterStartScreen");	
@@ -123,8 +123,8 @@ public class ChapterEnd : MonoBehaviour {
 	public void Home(){
 		// Advance so story selection next starts from the following chapter. The last chapter of a
 		// part is kept.
-		int temp = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
-		if (GameConstants.currentChapterNumber < temp) {
+		int chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
+		if (GameConstants.currentChapterNumber < chaptersPerPart) {
 			GameConstants.currentChapterNumber++;
 		}
 		SceneManager.LoadScene ("_StoriesSelection");

@@ -24,13 +24,13 @@ public class ChapterPlay : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int temp = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
+		int chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
 		// The object is switched off and on around the key change, so any enable-time handling on
 		// TextLocalize runs again with the new key.
 		chapterName.gameObject.SetActive (false);
 		// The key uses the chapter's number across the whole story. With 6 chapters per part, part
 		// 2 chapter 3 of story 1 gives S1chapter9.
-		chapterName.GetComponent<TextLocalize>().key = "S" + GameConstants.currentStoryNumber + "chapter" + (temp * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber);
+		chapterName.GetComponent<TextLocalize>().key = "S" + GameConstants.currentStoryNumber + "chapter" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber);
 		chapterName.gameObject.SetActive (true);
 		// A collected key means a move was already spent on this chapter, so the move cost is
 		// hidden.
@@ -43,19 +43,19 @@ public class ChapterPlay : MonoBehaviour {
 		if (DynamicConstants.storyParts[GameConstants.currentStoryNumber-1] > 1) {
 			switch (GameConstants.currentLanguage) {
 			case "French":
-				chapterProgress.text = "Chapitre " + GameConstants.currentChapterNumber + " sur " + temp;
+				chapterProgress.text = "Chapitre " + GameConstants.currentChapterNumber + " sur " + chaptersPerPart;
 				break;
 			case "Italian":
-				chapterProgress.text = "Capitolo " + GameConstants.currentChapterNumber + " di " + temp;
+				chapterProgress.text = "Capitolo " + GameConstants.currentChapterNumber + " di " + chaptersPerPart;
 				break;
 			case "Spanish":       
-				chapterProgress.text = "Capítulo " + GameConstants.currentChapterNumber + " de " + temp;
+				chapterProgress.text = "Capítulo " + GameConstants.currentChapterNumber + " de " + chaptersPerPart;
 				break;
 			case "Portuguese":       
-				chapterProgress.text = "Capítulo " + GameConstants.currentChapterNumber + " de " + temp;
+				chapterProgress.text = "Capítulo " + GameConstants.currentChapterNumber + " de " + chaptersPerPart;
 				break;
 			default:
-				chapterProgress.text = "Chapter " + GameConstants.currentChapterNumber + " of " + temp;
+				chapterProgress.text = "Chapter " + GameConstants.currentChapterNumber + " of " + chaptersPerPart;
 				break;
 			}
 			
@@ -122,11 +122,10 @@ public class ChapterPlay : MonoBehaviour {
 	/// selects part 1.
 	/// </summary>
 	public void PlayChapter(int x){
-		int temp;
-		temp = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
-		if (x > temp) {
+		int chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber-1];
+		if (x > chaptersPerPart) {
 			GameConstants.currentPlayingStoryPart = 2;
-			x -= temp;
+			x -= chaptersPerPart;
 		} else {
 			GameConstants.currentPlayingStoryPart = 1;
 		}

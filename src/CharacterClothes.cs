@@ -11,7 +11,7 @@ public class CharacterClothes : MonoBehaviour {
 
     Sprite currentChosenDress;
 
-    private int numberOfChapters;
+    private int chaptersPerPart;
 
 
 
@@ -20,7 +20,7 @@ public class CharacterClothes : MonoBehaviour {
         // Chapters per story part, used to turn (part, chapter) into a chapter number counted
         // across the whole story. Integer division, so a remainder of chapters is dropped; a part
         // count of zero throws.
-        numberOfChapters = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber - 1];
+        chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber-1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber - 1];
 
         // A sprite assigned in the inspector wins, and then nothing is read, saved or worn here.
         if (defaultselectedDress == null){
@@ -123,13 +123,13 @@ public class CharacterClothes : MonoBehaviour {
 	/// dress for story 1 is named &lt;name&gt;S1C8cheap.
 	/// </summary>
 	public void PurchaseDress(int choice){
-        string dressName = this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber);
+        string dressName = this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber);
 
         // A chapter with a "parallelof" key is an alternate branch of another chapter; the
         // "parallel" key of that chapter (1 or 2) picks the "_1" or "_2" dress names. Any other
         // value keeps the plain chapter name.
-        if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof")){
-            int parallelChapter = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof", 0);
+        if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof")){
+            int parallelChapter = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof", 0);
             int parallelID = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + parallelChapter + "parallel", 0);
 
             switch(parallelID){
@@ -161,8 +161,8 @@ public class CharacterClothes : MonoBehaviour {
 
                 // The default pick is saved under the branch key when in branch 1 or 2, so
                 // WearPurchasedDress reads it back from the same key.
-                if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof")){
-                    int parallelChapter = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof", 0);
+                if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof")){
+                    int parallelChapter = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof", 0);
 
                     int parallelID = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + parallelChapter + "parallel", 0);
 
@@ -175,13 +175,13 @@ public class CharacterClothes : MonoBehaviour {
                             P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + parallelChapter + "_2lastchosen", dressName + "default");
                             break;
                         default:
-                            P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen", dressName + "default");
+                            P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen", dressName + "default");
                             break;
 
                     }
                 }
                 else{
-                    P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen", dressName + "default");
+                    P31Prefs.setString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen", dressName + "default");
                 }
                     
                 break;
@@ -196,7 +196,7 @@ public class CharacterClothes : MonoBehaviour {
                 P31Prefs.setString(dressName + "lastchosen", dressName + "cheap");
                 // Marks the dress as bought for the chapter being played, the key
                 // DressSelectionIngame reads.
-                P31Prefs.setInt(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "boughtcheap", 1);
+                P31Prefs.setInt(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "boughtcheap", 1);
 
                 break;
             case 3:
@@ -207,7 +207,7 @@ public class CharacterClothes : MonoBehaviour {
                 }
 
                 P31Prefs.setString(dressName + "lastchosen", dressName + "expensive");
-                P31Prefs.setInt(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "boughtexpensive", 1);
+                P31Prefs.setInt(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "boughtexpensive", 1);
 
                 break; 
 
@@ -222,11 +222,11 @@ public class CharacterClothes : MonoBehaviour {
 	/// alternate branch.
 	/// </summary>
 	public void WearPurchasedDress(){
-        string dressName = P31Prefs.getString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen");
+        string dressName = P31Prefs.getString(this.gameObject.GetComponent<Fungus.Character>().name + "S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "lastchosen");
 
-        if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof"))
+        if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof"))
         {
-            int parallelChapter = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + (numberOfChapters * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof", 0);
+            int parallelChapter = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + (chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1) + GameConstants.currentChapterNumber) + "parallelof", 0);
 
             int parallelID = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + parallelChapter + "parallel", 0);
 

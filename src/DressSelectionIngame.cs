@@ -14,14 +14,14 @@ public class DressSelectionIngame : MonoBehaviour
 	public Text descriptionText;
 	public GameObject CoinPanel;
 	public GameObject bottomScroller;
-	int numberOfChapters;
+	int chaptersPerPart;
 
 	private void OnEnable()
 	{
 		// Chapters per story part, using integer division; for example 12 chapters over 3 parts
 		// gives 4. The preference keys below use the absolute chapter 4 * (part - 1) + chapter, so
 		// part 2, chapter 3 is chapter 7.
-		numberOfChapters = DynamicConstants.storyChapters[GameConstants.currentStoryNumber - 1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber - 1];
+		chaptersPerPart = DynamicConstants.storyChapters[GameConstants.currentStoryNumber - 1] / DynamicConstants.storyParts[GameConstants.currentStoryNumber - 1];
 		CharacterManagement characterManagement = FindObjectOfType<CharacterManagement>();
 		characterManagement.NoCharacter();
 		// The character is shown after a one-second delay, once NoCharacter has cleared the stage.
@@ -119,24 +119,24 @@ public class DressSelectionIngame : MonoBehaviour
 	/// </summary>
 	string DisplayClothes()
 	{
-		string spot = string.Empty;
+		string dressKey = string.Empty;
 		switch(selectedClothes)
         {
 			case 1:
 				bool isDressNoParallel = false;
 				// If this chapter is parallel to another one, the saved variant of that chapter (1
 				// or 2) picks a variant-specific dress, falling back to the plain chapter dress.
-				if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof"))
+				if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof"))
 				{
-					int parallelof = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof");
+					int parallelof = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof");
 					int variant = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + parallelof + "parallel");
 					switch (variant)
 					{
 						case 1:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1default";
-							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1default";
+							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 							{
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							else
 							{
@@ -144,10 +144,10 @@ public class DressSelectionIngame : MonoBehaviour
 							}
 							break;
 						case 2:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2default";
-							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2default";
+							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 							{
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							else
 							{
@@ -160,10 +160,10 @@ public class DressSelectionIngame : MonoBehaviour
 					}
 					if (isDressNoParallel)
 					{
-						spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "default";
-						if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+						dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "default";
+						if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 						{
-							selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+							selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 						}
 						else
 						{
@@ -174,10 +174,10 @@ public class DressSelectionIngame : MonoBehaviour
 				}
 				else
 				{
-					spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "default";
-					if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+					dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "default";
+					if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 					{
-						selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+						selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 					}
 					else
 					{
@@ -187,50 +187,50 @@ public class DressSelectionIngame : MonoBehaviour
 				CoinPanel.SetActive(false);
 				break;
 			case 2:
-				if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof"))
+				if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof"))
 				{
-					int parallelof = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof");
+					int parallelof = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof");
 					int variant = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + parallelof + "parallel");
 					switch (variant)
 					{
 						case 1:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1cheap";
-							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1cheap";
+							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 							{
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							else
 							{
-								spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
+								dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
 								// These cheap and expensive fallbacks call ChangeDress without
 								// checking HasDress first.
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							break;
 						case 2:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2cheap";
-							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2cheap";
+							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 							{
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							else
 							{
-								spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							break;
 						default:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
-							selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap");
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
+							selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap");
 							break;
 					}
 				}
 				else
 				{
-					spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
-					selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+					dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "cheap";
+					selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 				}
-				if (P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtcheap"))
+				if (P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtcheap"))
 				{
 					CoinPanel.SetActive(false);
 				}
@@ -244,48 +244,48 @@ public class DressSelectionIngame : MonoBehaviour
 				}
 				break;
 			case 3:
-				if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof"))
+				if (P31Prefs.hasKey("S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof"))
 				{
-					int parallelof = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof");
+					int parallelof = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "parallelof");
 					int variant = P31Prefs.getInt("S" + GameConstants.currentStoryNumber + "C" + parallelof + "parallel");
 					switch (variant)
 					{
 						case 1:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1expensive";
-							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_1expensive";
+							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 							{
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							else
 							{
-								spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							break;
 						case 2:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2expensive";
-							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(spot))
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + parallelof + "_2expensive";
+							if (selectedCharacter.gameObject.GetComponent<CharacterClothes>().HasDress(dressKey))
 							{
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							else
 							{
-								spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
-								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+								dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
+								selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							}
 							break;
 						default:
-							spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
-							selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+							dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
+							selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 							break;
 					}
 				}
 				else
 				{
-					spot = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
-					selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(spot);
+					dressKey = selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "expensive";
+					selectedCharacter.gameObject.GetComponent<CharacterClothes>().ChangeDress(dressKey);
 				}
-				if (P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtexpensive"))
+				if (P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtexpensive"))
 				{
 					CoinPanel.SetActive(false);
 				}
@@ -297,7 +297,7 @@ public class DressSelectionIngame : MonoBehaviour
 				}
 				break;
 		}
-		return spot;
+		return dressKey;
 	}
 
 	/// <summary>
@@ -312,7 +312,7 @@ public class DressSelectionIngame : MonoBehaviour
 			case 1:
 				break;
 			case 2:
-				if (!P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtcheap"))
+				if (!P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtcheap"))
 				{
 					if (DynamicConstants.DressUnlockValues[0] <= StoreConstants.totalCoins)
 					{
@@ -338,7 +338,7 @@ public class DressSelectionIngame : MonoBehaviour
 				}
 				break;
 			case 3:
-				if (!P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((numberOfChapters * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtexpensive"))
+				if (!P31Prefs.hasKey(selectedCharacter.gameObject.GetComponent<Fungus.Character>().name+"S" + GameConstants.currentStoryNumber + "C" + ((chaptersPerPart * (GameConstants.currentPlayingStoryPart - 1)) + GameConstants.currentChapterNumber) + "boughtexpensive"))
 				{
 					if (DynamicConstants.DressUnlockValues[1] <= StoreConstants.totalCoins)
 					{
