@@ -11,8 +11,8 @@ public class AllBackgrounds : MonoBehaviour
 		// Picks any background with equal chance; an empty array makes the index access below
 		// throw.
 		int num = Random.Range(0, BGs.Length);
-		SpriteRenderer tmpSprite = GameObject.Find("Background").GetComponent<SpriteRenderer>();
-		tmpSprite.sprite = BGs[num];
+		SpriteRenderer background = GameObject.Find("Background").GetComponent<SpriteRenderer>();
+		background.sprite = BGs[num];
 		Debug.Log(BGs[num].name+" set");
 	}
 }

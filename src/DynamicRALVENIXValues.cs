@@ -139,8 +139,8 @@ public class DynamicRALVENIXValues : MonoBehaviour {
 					// unchanged.
 					if(result["interstitial_timer"] != null)
 					{
-						bool prefsZooFreqSuccess = Int32.TryParse(result["interstitial_timer"].ToString().Trim(),out newFreq);
-						if(prefsZooFreqSuccess){
+						bool prefsInterstitialTimerSuccess = Int32.TryParse(result["interstitial_timer"].ToString().Trim(),out newFreq);
+						if(prefsInterstitialTimerSuccess){
 							GameConstants.InterstitialTimer = newFreq;
 						}
 					}
@@ -251,14 +251,14 @@ public class DynamicRALVENIXValues : MonoBehaviour {
 							StoreConstants.MovePack_3 = newMovePack_3;
 						}
 
-						bool prefsRewardedMovesTimerSuccess = Int32.TryParse(extras["rewarded_moves"].ToString().Trim(),out newRewardedMoves);
-						if(prefsRewardedMovesTimerSuccess)
+						bool prefsRewardedMovesSuccess = Int32.TryParse(extras["rewarded_moves"].ToString().Trim(),out newRewardedMoves);
+						if(prefsRewardedMovesSuccess)
 						{
 							StoreConstants.Rewarded_Moves = newRewardedMoves;
 						}
 						
-						bool prefsRewardedCoinsTimerSuccess = Int32.TryParse(extras["rewarded_coins"].ToString().Trim(),out newRewardedCoins);
-						if(prefsRewardedCoinsTimerSuccess)
+						bool prefsRewardedCoinsSuccess = Int32.TryParse(extras["rewarded_coins"].ToString().Trim(),out newRewardedCoins);
+						if(prefsRewardedCoinsSuccess)
 						{
 							StoreConstants.Rewarded_Coins = newRewardedCoins;
 						}
@@ -275,20 +275,20 @@ public class DynamicRALVENIXValues : MonoBehaviour {
 							DynamicConstants.levelEndCoinsVideo = newlevelEndCoinsVideo;
 						}
 					
-						bool prefsAtStartCoinsTimerSuccess = Int32.TryParse(extras["coins_awarded_at_start"].ToString().Trim(),out newcoinsAwardedAtStart);
-						if(prefsAtStartCoinsTimerSuccess)
+						bool prefsAtStartCoinsSuccess = Int32.TryParse(extras["coins_awarded_at_start"].ToString().Trim(),out newcoinsAwardedAtStart);
+						if(prefsAtStartCoinsSuccess)
 						{
 							DynamicConstants.gameStartCoinsAwarded = newcoinsAwardedAtStart;
 						}
 						
-						bool prefsAtStartMovesTimerSuccess = Int32.TryParse(extras["moves_awarded_at_start"].ToString().Trim(),out newmovesAwardedAtStart);
-						if(prefsAtStartMovesTimerSuccess)
+						bool prefsAtStartMovesSuccess = Int32.TryParse(extras["moves_awarded_at_start"].ToString().Trim(),out newmovesAwardedAtStart);
+						if(prefsAtStartMovesSuccess)
 						{
 							DynamicConstants.gameStartMovesAwarded = newmovesAwardedAtStart;
 						}
 							
-						bool prefsCoinsRequiredTimerSuccess = Int32.TryParse(extras["coins_required_for_dialogue"].ToString().Trim(),out newcoinsrequiredfordialogue);
-						if(prefsCoinsRequiredTimerSuccess)
+						bool prefsCoinsRequiredDialogueSuccess = Int32.TryParse(extras["coins_required_for_dialogue"].ToString().Trim(),out newcoinsrequiredfordialogue);
+						if(prefsCoinsRequiredDialogueSuccess)
 						{
 							DynamicConstants.dialogUnlockCoinsValue = newcoinsrequiredfordialogue;
 						}

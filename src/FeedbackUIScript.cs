@@ -52,11 +52,11 @@ public class FeedbackUIScript : MonoBehaviour {
 		gender.ClearOptions ();
 		List<Dropdown.OptionData> optionsGen = new List<Dropdown.OptionData> ();
 
-		Dropdown.OptionData optionDataGenG = new Dropdown.OptionData ();
-		optionDataGenG.text = "Boy";
+		Dropdown.OptionData optionDataGenBoy = new Dropdown.OptionData ();
+		optionDataGenBoy.text = "Boy";
 		
-		Dropdown.OptionData optionDataGenB = new Dropdown.OptionData ();
-		optionDataGenB.text = "Girl";		
+		Dropdown.OptionData optionDataGenGirl = new Dropdown.OptionData ();
+		optionDataGenGirl.text = "Girl";		
 
 		Dropdown.OptionData optionDataGen = new Dropdown.OptionData ();//For intial display
 		optionDataGen.text = "CHOOSE";
@@ -69,8 +69,8 @@ public class FeedbackUIScript : MonoBehaviour {
 		// Shared placeholder "CHOOSE" at index 0. Gender order is CHOOSE, Girl, Boy, which gives
 		// index 1 = F and 2 = M in GetGender.
 		optionsGen.Add (optionDataGen);
-		optionsGen.Add (optionDataGenB);
-		optionsGen.Add (optionDataGenG);
+		optionsGen.Add (optionDataGenGirl);
+		optionsGen.Add (optionDataGenBoy);
 		gender.value = 0;
 		gender.AddOptions (optionsGen);
 		gender.RefreshShownValue ();
@@ -161,9 +161,9 @@ public class FeedbackUIScript : MonoBehaviour {
 		if (feedbackText.text != null) {
 			submitButton.interactable = true;
 			for (var i = 0; i < chars.Length; i++) {
-				var counter = chars [i];
+				var character = chars [i];
 				
-				if (counter != ' ') {
+				if (character != ' ') {
 					
 					hasOneKey = true;
 				}

@@ -106,8 +106,8 @@ public class GameSave : MonoBehaviour
             {
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new GameSaveBinder();
-                GameSaveData _gameValues = (GameSaveData)bf.Deserialize(memoryStream);
-                gameSaveData.gameValues = _gameValues.gameValues;
+                GameSaveData loadedData = (GameSaveData)bf.Deserialize(memoryStream);
+                gameSaveData.gameValues = loadedData.gameValues;
             }
             catch (Exception e)
             {

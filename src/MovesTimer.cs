@@ -45,39 +45,36 @@ public class MovesTimer : MonoBehaviour
         }
     }
     /// <summary>
-    /// Returns the remaining time as text built from the parts of the elapsed time.
+    /// Returns the remaining time as text built from its hours, minutes and seconds.
     /// </summary>
     public string TimerCountDown()
     {
         DateTime savedDate = new DateTime(PlayerPrefs.GetInt("CurrentYear"),PlayerPrefs.GetInt("CurrentMonth"),PlayerPrefs.GetInt("CurrentDay"),PlayerPrefs.GetInt("CurrentHour"),PlayerPrefs.GetInt("CurrentMinute"),PlayerPrefs.GetInt("CurrentSeconds"));
         // Now is cut to whole seconds to match the saved start.
         DateTime currentTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-        TimeSpan gettingDays = currentTime - savedDate;
+        TimeSpan elapsed = currentTime - savedDate;
         string Hours;
-        string TotalMinutes;
-        string TotalSeconds;
+        string Minutes;
+        string Seconds;
 
         // Counts down from freeMovesTime hours. E.g. freeMovesTime 3 and 1h 20m 5s elapsed gives
         // "01: 39: 55".
-        TimeSpan remaining = TimeSpan.FromHours(DynamicConstants.freeMovesTime) - gettingDays;
+        TimeSpan remaining = TimeSpan.FromHours(DynamicConstants.freeMovesTime) - elapsed;
         Hours = string.Format("{0:00}", (int)remaining.TotalHours) + ": ";
-        TotalMinutes = string.Format("{0:00}", remaining.Minutes) + ": ";
-        TotalSeconds = string.Format("{0:00}", remaining.Seconds);
-        string TimerCalculation = string.Empty + Hours + string.Empty + TotalMinutes + string.Empty + TotalSeconds;
-        return TimerCalculation;
+        Minutes = string.Format("{0:00}", remaining.Minutes) + ": ";
+        Seconds = string.Format("{0:00}", remaining.Seconds);
+        return Hours + Minutes + Seconds;
     }
     private void Update()
     {
         if (GameConstants.movesTimerStart)
         {
-            DateTime currentTime;
-            currentTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-            TimeSpan getDays = currentTime.Subtract(startTime);
-            int gettingDays = currentTime.Hour - startTime.Hour;
+            DateTime currentTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            TimeSpan elapsed = currentTime.Subtract(startTime);
 
             // The award is granted once elapsed time reaches freeMovesTime hours. Clearing the
             // flag stops repeat awards and lets the next event start a new countdown.
-            if (getDays.TotalHours >= DynamicConstants.freeMovesTime)
+            if (elapsed.TotalHours >= DynamicConstants.freeMovesTime)
             {
                 GameConstants.movesTimerStart = false;
 

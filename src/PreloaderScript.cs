@@ -73,13 +73,13 @@ public class PreloaderScript : MonoBehaviour
 
            
         }
-        int installDate = PlayerPrefs.GetInt("installDate");
-        int installmonth= PlayerPrefs.GetInt("installMonth");
-        int installyear = PlayerPrefs.GetInt("installYear");
+        int savedDay = PlayerPrefs.GetInt("installDate");
+        int savedMonth= PlayerPrefs.GetInt("installMonth");
+        int savedYear = PlayerPrefs.GetInt("installYear");
 
         // The install date is taken at midnight, so days counts whole days. E.g. installed on the
         // 1st and now the 3rd at 10:00 gives 2.
-        DateTime installDatefull = new DateTime(installyear,installmonth,installDate);
+        DateTime installDatefull = new DateTime(savedYear,savedMonth,savedDay);
        
         int days = (DateTime.Now - installDatefull).Days;
 
